@@ -13,8 +13,8 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
     {
         /// <summary>
         /// Appends the default entries the file lacks and sets the default attributes its entries
-        /// lack or hold with another value; saves the file only when something changed. Throws
-        /// FileNotFoundException when there are no defaults for langID.
+        /// lack or hold with another value; saves the file only when something changed. Does nothing
+        /// when there are no defaults for langID.
         /// </summary>
         public void Update(string filePath, string langID, out StringCollection addedPropertyConfigCollection, out StringCollection updatedPropertyConfigCollection)
         {
@@ -22,8 +22,11 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             addedPropertyConfigCollection = new StringCollection();
             updatedPropertyConfigCollection = new StringCollection();
 
+            string defaultsPath = Path.Combine(Program.AppPath, "DictPropConf", langID + ".xml");
+            if (!File.Exists(defaultsPath))
+                return;
             XmlDocument defaults = new XmlDocument();
-            defaults.Load(Path.Combine(Program.AppPath, "DictPropConf", langID + ".xml"));
+            defaults.Load(defaultsPath);
             XmlDocument document = new XmlDocument();
             document.Load(filePath);
 

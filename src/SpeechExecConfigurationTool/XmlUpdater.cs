@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Specialized;
 using Zentevik.GALNENIA.SpeechExec.DictController;
 using Zentevik.GALNENIA.SpeechExec.Common.Utility;
@@ -16,8 +17,8 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
         /// <param name="langID">language id</param>
         internal static void UpdateDictationPropertyConfigXml(string filePath, string langID)
         {
-            // Does nothing when the file is missing, and swallows every exception, so the caller
-            // cannot tell whether an update happened.
+            // Does nothing when the file is missing; a failed update is logged and ends the process
+            // with exit code 3.
             Trace.LogEnter("XmlUpdater", "UpdateDictationPropertyConfigXml", "{0}, {1}", filePath, langID);
 
             try
@@ -30,8 +31,10 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
                 // The lists of added and updated entries are filled in but not used here.
                 dictationPropertyConfigUpdater.Update(filePath, langID, out addedPropertyConfigCollection, out updatedPropertyConfigCollection);
             }
-            catch
+            catch (Exception ex)
             {
+                Trace.LogError(ex);
+                Environment.Exit(3);
             }
         } 
     }

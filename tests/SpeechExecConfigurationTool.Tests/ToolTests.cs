@@ -128,6 +128,10 @@ namespace Zentevik.GALNENIA.SpeechExec.Tests
             Assert.Equal(merged, File.ReadAllText(file));
             Assert.Equal(0, Run("UpdateDictPropConfXml", Path.Combine(root, "missing.xml"), "1031"));
             Assert.False(File.Exists(Path.Combine(root, "missing.xml")));
+
+            File.WriteAllText(file, "<DictationPropertyConfigs>");
+            Assert.Equal(3, Run("UpdateDictPropConfXml", file, "1031"));
+            Assert.Contains("XmlException", Log("SpeechExecConfigurationTool.trace.log"));
         }
 
         [Fact]
