@@ -1,6 +1,7 @@
 using System.Collections.Specialized;
 using System.IO;
 using System.Xml;
+using Zentevik.GALNENIA.SpeechExec.Common.Utility;
 using Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool;
 
 namespace Zentevik.GALNENIA.SpeechExec.DictController
@@ -23,7 +24,7 @@ namespace Zentevik.GALNENIA.SpeechExec.DictController
             updatedPropertyConfigCollection = new StringCollection();
 
             string defaultsPath = Path.Combine(Program.AppPath, "DictPropConf", langID + ".xml");
-            if (!File.Exists(defaultsPath))
+            if (!DirectoryHelper.CommonFastFileExists(defaultsPath))
                 return;
             XmlDocument defaults = new XmlDocument();
             defaults.Load(defaultsPath);
