@@ -41,12 +41,12 @@ namespace Zentevik.GALNENIA.SpeechExec
                 Assembly entryAssembly = Assembly.GetEntryAssembly();
                 if (entryAssembly != null)
                 {
-                    AssemblyName etryAssemblyName = entryAssembly.GetName();
+                    AssemblyName entryAssemblyName = entryAssembly.GetName();
 
                     m_sStartupInfo =
                         "\n*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-\n" +
-                        "Entry assembly: " + etryAssemblyName.Name + "\n" +
-                        "File version  : " + etryAssemblyName.Version.ToString() + "\n" +
+                        "Entry assembly: " + entryAssemblyName.Name + "\n" +
+                        "File version  : " + entryAssemblyName.Version.ToString() + "\n" +
                         "OS            : " + Environment.OSVersion.ToString() +
                         "\n*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-*-\n";
                 }
