@@ -106,7 +106,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
 
                     // Kept in a static field because the paint handler that does the work has no
                     // other way to receive it.
-                    arg = args[1];
+                    roamingLocation = args[1];
 
                     FrmProgressForm dlg = new FrmProgressForm();
                     dlg.StartPosition = FormStartPosition.CenterScreen;
@@ -152,7 +152,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
             }
         }
 
-        private static string arg = "";
+        private static string roamingLocation = "";
 
         // The method runing inside modal dialog
         private static void dlg_SecondPaint(object sender, EventArgs e)
@@ -163,7 +163,7 @@ namespace Zentevik.GALNENIA.SpeechExec.SpeechExecConfigurationTool
                 Application.DoEvents();
 
                 DragonWrapper.DenyCompatibilityModuleReparation = true; //we do not want to change these settings in the Silent Dragon Install      
-                int nReturnCode = (int)SingletonManager.DragonWrapper.UpdateRoamingSettings(arg);
+                int nReturnCode = (int)SingletonManager.DragonWrapper.UpdateRoamingSettings(roamingLocation);
                 // The process ends here with the roaming result as its exit code; the form is
                 // never closed normally.
                 Environment.Exit(nReturnCode);
